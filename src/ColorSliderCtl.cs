@@ -1029,25 +1029,25 @@ namespace GUIControls
 
 		private void MoveSlider() 
 		{
-			// Maps the value to a pixel offset as value / (|Maximum| - |Minimum|) * gradWidth.
-			// With range 0..255, value 128 and gradWidth 250, that gives 0.502 * 250 = 125.49, so
+			// Maps the value to a pixel offset as (value - Minimum) / (|Maximum| - |Minimum|) *
+			// gradWidth. With range 10..110, value 60 and gradWidth 250, that gives 0.5 * 250, so
 			// Left = 125. When Maximum and Minimum have equal magnitude the divisor is zero and
 			// Convert.ToInt32 throws OverflowException on the infinite or NaN result.
 			int dif = System.Math.Abs(this._maxValue)-System.Math.Abs(this._minValue);
-			float kf = ((float)this._value)/((float)(dif));
+			float kf = ((float)(this._value-this._minValue))/((float)(dif));
 			this.picSlider.Left = System.Convert.ToInt32(kf*(this.gradWidth));
 		}
 		private void MoveSliderB() 
 		{
 			int dif = System.Math.Abs(this._maxValue)-System.Math.Abs(this._minValue);
-			float kf = ((float)this._valueB)/((float)(dif));
+			float kf = ((float)(this._valueB-this._minValue))/((float)(dif));
 			this.picSliderB.Left = System.Convert.ToInt32(kf*(this.gradWidth));
 		}
 
 		private void MoveSliderC() 
 		{
 			int dif = System.Math.Abs(this._maxValue)-System.Math.Abs(this._minValue);
-			float kf = ((float)this._valueC)/((float)(dif));
+			float kf = ((float)(this._valueC-this._minValue))/((float)(dif));
 			this.picSliderC.Left = System.Convert.ToInt32(kf*(this.gradWidth));
 		}
 

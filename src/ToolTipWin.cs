@@ -184,10 +184,10 @@ namespace GUIControls
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.BackColor = System.Drawing.Color.White;
             this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("$this.BackgroundImage")));
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.ClientSize = new System.Drawing.Size(58, 17);
             this.ControlBox = false;
             this.Controls.Add(this.labelSliderCtl);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "ToolTipWin";
             this.ShowInTaskbar = false;
             this.TopMost = true;

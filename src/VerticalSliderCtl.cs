@@ -8,7 +8,7 @@ using System.Drawing.Imaging;
 
 namespace GUIControls
 {
-   public class VerticalSliderCtl : System.Windows.Forms.UserControl
+   public partial class VerticalSliderCtl : System.Windows.Forms.UserControl
    {
       private ToolTipWin tipWin = null;
       private Point _startDragPoint;
@@ -557,8 +557,10 @@ namespace GUIControls
       protected override void OnResize(EventArgs e)
       {
          base.OnResize(e);
-         // Keeps the handle centred when the control's width changes.
+         // Keeps the handle centred when the control's width changes, and places it from Value
+         // for the new height.
          picSlider.Left = (this.Width / 2) - (picSlider.Width / 2);
+         MoveSlider();
          this.Invalidate();
       }
 
@@ -782,8 +784,8 @@ namespace GUIControls
       private void MoveSlider()
       {
          int widthofvalids = Math.Abs(_maxValue) + Math.Abs(_minValue);
-         float ratio = (float)(_value) / (float)(widthofvalids);
-         picSlider.Top = this.Height - this.Top - Convert.ToInt32(ratio * (this.Height - picSlider.Height));
+         float ratio = (float)(_value - _minValue) / (float)(widthofvalids);
+         picSlider.Top = this.Height - picSlider.Height - Convert.ToInt32(ratio * (this.Height - picSlider.Height));
       }
 
 
