@@ -1029,24 +1029,23 @@ namespace GUIControls
 
 		private void MoveSlider() 
 		{
-			// Maps the value to a pixel offset as (value - Minimum) / (|Maximum| - |Minimum|) *
+			// Maps the value to a pixel offset as (value - Minimum) / (Maximum - Minimum) *
 			// gradWidth. With range 10..110, value 60 and gradWidth 250, that gives 0.5 * 250, so
-			// Left = 125. When Maximum and Minimum have equal magnitude the divisor is zero and
-			// Convert.ToInt32 throws OverflowException on the infinite or NaN result.
-			int dif = System.Math.Abs(this._maxValue)-System.Math.Abs(this._minValue);
+			// Left = 125.
+			int dif = this._maxValue-this._minValue;
 			float kf = ((float)(this._value-this._minValue))/((float)(dif));
 			this.picSlider.Left = System.Convert.ToInt32(kf*(this.gradWidth));
 		}
 		private void MoveSliderB() 
 		{
-			int dif = System.Math.Abs(this._maxValue)-System.Math.Abs(this._minValue);
+			int dif = this._maxValue-this._minValue;
 			float kf = ((float)(this._valueB-this._minValue))/((float)(dif));
 			this.picSliderB.Left = System.Convert.ToInt32(kf*(this.gradWidth));
 		}
 
 		private void MoveSliderC() 
 		{
-			int dif = System.Math.Abs(this._maxValue)-System.Math.Abs(this._minValue);
+			int dif = this._maxValue-this._minValue;
 			float kf = ((float)(this._valueC-this._minValue))/((float)(dif));
 			this.picSliderC.Left = System.Convert.ToInt32(kf*(this.gradWidth));
 		}
@@ -1055,10 +1054,10 @@ namespace GUIControls
 		{
 			int maxValue = this.gradWidth;
 			// This is the inverse of MoveSlider: value = Minimum + round(Left / gradWidth *
-			// (|Maximum| - |Minimum|)). With Left 125, gradWidth 250 and range 255, that is 0.5 *
+			// (Maximum - Minimum)). With Left 125, gradWidth 250 and range 255, that is 0.5 *
 			// 255 = 127.5, and Convert.ToInt32 rounds half to even, giving 128.
 			float fk = ((float)this.picSlider.Left)/((float)maxValue);
-			int val = System.Convert.ToInt32(fk*(System.Math.Abs(_maxValue)-System.Math.Abs(_minValue)));
+			int val = System.Convert.ToInt32(fk*(_maxValue-_minValue));
 			// Writes the field directly rather than going through the Value setter, so dragging
 			// never triggers the bounds check or its message box.
 			_value = _minValue+val;
@@ -1070,7 +1069,7 @@ namespace GUIControls
 		{
 			int maxValue = this.gradWidth;
 			float fk = ((float)this.picSliderB.Left)/((float)maxValue);
-			int val = System.Convert.ToInt32(fk*(System.Math.Abs(_maxValue)-System.Math.Abs(_minValue)));
+			int val = System.Convert.ToInt32(fk*(_maxValue-_minValue));
 			this._valueB = _minValue+val;
 			if (ValueChanging != null) ValueChanging(this, new System.EventArgs());
 		}
@@ -1079,7 +1078,7 @@ namespace GUIControls
 		{
 			int maxValue = this.gradWidth;
 			float fk = ((float)this.picSliderC.Left)/((float)maxValue);
-			int val = System.Convert.ToInt32(fk*(System.Math.Abs(_maxValue)-System.Math.Abs(_minValue)));
+			int val = System.Convert.ToInt32(fk*(_maxValue-_minValue));
 			_valueC = _minValue+val;
 			if (ValueChanging != null) ValueChanging(this, new System.EventArgs());
 		}

@@ -41,12 +41,11 @@ namespace GUIControls
             HISTOGRAM = new HistValues();
         }
         /// <summary>
-        /// Write-only property. It does not call Invalidate, so the new values show only at the
-        /// next repaint.
+        /// Write-only property. It calls Invalidate, so the new values show at once.
         /// </summary>
         public HistValues HistogramValue
         {
-            set { HISTOGRAM = value; }
+            set { HISTOGRAM = value; Invalidate(); }
         }
 
         #region Properties

@@ -117,8 +117,8 @@ namespace GUIControls
             else
             {
                this.MoveSlider();
-               this.Invalidate();
             }
+            this.Invalidate();
          }
       }
 
@@ -139,8 +139,8 @@ namespace GUIControls
             else
             {
                this.MoveSlider();
-               this.Invalidate();
             }
+            this.Invalidate();
          }
       }
       [Category("Behavior")]
@@ -615,9 +615,9 @@ namespace GUIControls
          // handle's centre at its extreme positions (8 to 216 for the default size).
          e.Graphics.DrawImage(lineImage.Image, this.Width / 2 - 6, picSlider.Height / 2, 7, this.Height - picSlider.Height);
 
-         // Integer division throughout. Example: (224 - 16) / ((0 + 100) / 10) = 208 / 10 = 20
+         // Integer division throughout. Example: (224 - 16) / ((100 - 0) / 10) = 208 / 10 = 20
          // pixels between ticks.
-         int tickGap = (this.Height - picSlider.Height) / ((Math.Abs(_minValue) + Math.Abs(_maxValue)) / _tickFrequency);
+         int tickGap = (this.Height - picSlider.Height) / ((_maxValue - _minValue) / _tickFrequency);
          int top = picSlider.Height / 2;
          int maxBottom = this.Height - top;
 
@@ -783,7 +783,7 @@ namespace GUIControls
       /// </summary>
       private void MoveSlider()
       {
-         int widthofvalids = Math.Abs(_maxValue) + Math.Abs(_minValue);
+         int widthofvalids = _maxValue - _minValue;
          float ratio = (float)(_value - _minValue) / (float)(widthofvalids);
          picSlider.Top = this.Height - picSlider.Height - Convert.ToInt32(ratio * (this.Height - picSlider.Height));
       }
@@ -797,11 +797,9 @@ namespace GUIControls
          // ratio 0.5, which with range 0..100 is 50 steps, so _value = 100 - 50 = 50. Top 0 gives
          // Maximum. Convert.ToInt32 rounds halves to even.
          float ratio = (float)(picSlider.Top) / (float)tmpMaxHeight;
-         int iTmpMove = Convert.ToInt32(ratio * (Math.Abs(_maxValue) + Math.Abs(_minValue)));
+         int iTmpMove = Convert.ToInt32(ratio * (_maxValue - _minValue));
 
-         if (_maxValue >= 0)
-            _value = _maxValue - iTmpMove;
-         else _value = _maxValue + iTmpMove;
+         _value = _maxValue - iTmpMove;
 
          if (ChangingValue != null) this.ChangingValue(this, new EventArgs());
       }        

@@ -43,6 +43,29 @@ namespace GUIControls.Tests
         }
 
         [Fact]
+        public void ShownControlsRepaintWhenTheRangeOrTheHistogramChanges()
+        {
+            VerticalSliderCtl slider = new VerticalSliderCtl();
+            HistogramCtl histogram = new HistogramCtl();
+            Form form = new Form();
+            form.Controls.Add(slider);
+            form.Controls.Add(histogram);
+            form.Show();
+            int invalidated = 0;
+            slider.Invalidated += delegate { invalidated++; };
+            histogram.Invalidated += delegate { invalidated++; };
+
+            slider.Minimum = 20;
+            Assert.Equal(1, invalidated);
+            slider.Minimum = 0;
+            slider.Maximum = 10;
+            Assert.Equal(3, invalidated);
+            histogram.HistogramValue = new HistValues();
+            Assert.Equal(4, invalidated);
+            form.Close();
+        }
+
+        [Fact]
         public void HistValuesWrittenAreReadBackAndAMissingFileReadsAsNull()
         {
             File.Delete("C:\\test.xml");

@@ -60,6 +60,13 @@ namespace GUIControls.Tests
             Mouse.Drag(slider.Controls["picSliderB"], 1, 0, -1, 0);
             Assert.Equal(60, slider.Value);
             Assert.Equal(35, slider.ValueB);
+
+            slider.Minimum = -50;
+            slider.Maximum = 50;
+            slider.Value = 0;
+            Assert.Equal(125, slider.Controls["picSlider"].Left);
+            Mouse.Drag(slider.Controls["picSlider"], 1, 0, -1, 0);
+            Assert.Equal(0, slider.Value);
         }
 
         [Fact]
@@ -75,34 +82,50 @@ namespace GUIControls.Tests
             Mouse.Drag(handle, 0, 1, 0, -1);
             Assert.Equal(50, slider.Value);
 
-            slider.Minimum = -50;
-            slider.Maximum = 50;
-            slider.Value = 0;
+            slider.Minimum = 10;
+            slider.Maximum = 110;
+            slider.Value = 60;
             Assert.Equal(104, handle.Top);
             Mouse.Drag(handle, 0, 1, 0, -1);
-            Assert.Equal(0, slider.Value);
+            Assert.Equal(60, slider.Value);
+
+            slider.Minimum = -100;
+            slider.Maximum = -10;
+            slider.Value = -55;
+            Assert.Equal(104, handle.Top);
+            Mouse.Drag(handle, 0, 1, 0, -1);
+            Assert.Equal(-55, slider.Value);
 
             slider.Height = 324;
             Assert.Equal(154, handle.Top);
             Mouse.Drag(handle, 0, 1, 0, -1);
-            Assert.Equal(0, slider.Value);
+            Assert.Equal(-55, slider.Value);
         }
 
         [Fact]
         public void ADragPastEitherEndStopsAtMinimumOrMaximum()
         {
             ColorSliderCtl color = Hosted(new ColorSliderCtl());
-            color.Minimum = 10;
+            color.Minimum = -50;
             Mouse.Drag(color.Controls["picSlider"], 500, 0);
             Assert.Equal(255, color.Value);
             Mouse.Drag(color.Controls["picSlider"], -500, 0);
-            Assert.Equal(10, color.Value);
+            Assert.Equal(-50, color.Value);
 
             VerticalSliderCtl vertical = Hosted(new VerticalSliderCtl());
+            vertical.Minimum = 10;
+            vertical.Maximum = 110;
             Mouse.Drag(vertical.Controls["picSlider"], 0, -500);
-            Assert.Equal(100, vertical.Value);
+            Assert.Equal(110, vertical.Value);
             Mouse.Drag(vertical.Controls["picSlider"], 0, 500);
-            Assert.Equal(0, vertical.Value);
+            Assert.Equal(10, vertical.Value);
+
+            vertical.Minimum = -100;
+            vertical.Maximum = -10;
+            Mouse.Drag(vertical.Controls["picSlider"], 0, -500);
+            Assert.Equal(-10, vertical.Value);
+            Mouse.Drag(vertical.Controls["picSlider"], 0, 500);
+            Assert.Equal(-100, vertical.Value);
         }
 
         [Fact]
