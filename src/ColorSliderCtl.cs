@@ -432,7 +432,7 @@ namespace GUIControls
 				_sliderImageB = value;
 				if (_sliderImageB == null ) 
 				{
-					_sliderImageB = this.picSlider.Image as Bitmap;
+					_sliderImageB = this.picSliderB.Image as Bitmap;
 					if (_sliderImageB != null) 
 					{
 						_sliderImageB.MakeTransparent(this._sliderTransparentColor);
@@ -468,7 +468,7 @@ namespace GUIControls
 				_sliderImageC = value;
 				if (_sliderImageC == null ) 
 				{
-					_sliderImageC = this.picSlider.Image as Bitmap;
+					_sliderImageC = this.picSliderC.Image as Bitmap;
 					if (_sliderImageC != null) 
 					{
 						_sliderImageC.MakeTransparent(this._sliderTransparentColor);
@@ -511,6 +511,12 @@ namespace GUIControls
 					this.picSlider.Image = _sliderImage;
 					Invalidate();
 				}
+				bmp = this.picSliderB.Image as Bitmap;
+				if (bmp != null) bmp.MakeTransparent(_sliderTransparentColor);
+				this.picSliderB.Invalidate();
+				bmp = this.picSliderC.Image as Bitmap;
+				if (bmp != null) bmp.MakeTransparent(_sliderTransparentColor);
+				this.picSliderC.Invalidate();
 			}
 		}
 
@@ -520,7 +526,7 @@ namespace GUIControls
 		[
 		Bindable(true),
 		Category("Appearance"),
-		DefaultValue(typeof(Color), "System.Drawing.Color.White"),
+		DefaultValue(typeof(Color), "System.Drawing.Color.Red"),
 		Description("The slider gradient color")
 		]
 		public Color GradientColor
@@ -598,6 +604,7 @@ namespace GUIControls
 			set
 			{
 				this.graphPen = value;
+				this.linePenGraph.Dispose();
 				this.linePenGraph = new Pen(this.graphPen, 0.5f);
 				Invalidate();
 			}
@@ -660,7 +667,7 @@ namespace GUIControls
 		[
 		Bindable(true),
 		Category("ToolTip"),
-		DefaultValue(true),
+		DefaultValue(""),
 		Description("The tooltip suffix string")
 		]
 		public string TooltipSuffix
@@ -755,7 +762,7 @@ namespace GUIControls
 		[
 		Bindable(true),
 		Category("ToolTip"),
-		DefaultValue(6),
+		DefaultValue(7),
 		Description("The border's edge rounded radius")
 		]	
 		public int ToolTipRoundRadius
@@ -860,7 +867,7 @@ namespace GUIControls
 		[
 		Bindable(true),
 		Category("ToolTip"),
-		DefaultValue(16),
+		DefaultValue(14),
 		Description("Tooltip Height")
 		]	
 		public int ToolTipHeight
@@ -881,7 +888,7 @@ namespace GUIControls
 		[
 		Bindable(true),
 		Category("ToolTip"),
-		DefaultValue(30),
+		DefaultValue(20),
 		Description("Tooltip Offset X")
 		]	
 		public int ToolTipOffsetX
@@ -990,6 +997,8 @@ namespace GUIControls
 				{
 					components.Dispose();
 				}
+				linePenGraph.Dispose();
+				_textFont.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -1154,10 +1163,9 @@ namespace GUIControls
 
 			MoveSliderB(deltaX);
 			if (TooltipVisible && tipWin != null)  {
-				// For B and C the tooltip's vertical position comes from the parent's and this
-				// control's locations, not from the stored press Y. This requires Parent to be
-				// non-null during a drag.
-				tipWin.Location = new System.Drawing.Point( System.Windows.Forms.Cursor.Position.X-(ToolTipHeight/2)+ToolTipOffsetX, this.Parent.Location.Y + this.Location.Y + ToolTipOffsetY);
+				// For B and C the tooltip's vertical position is this control's top on the screen,
+				// not the stored press Y. This requires Parent to be non-null during a drag.
+				tipWin.Location = new System.Drawing.Point( System.Windows.Forms.Cursor.Position.X-(ToolTipHeight/2)+ToolTipOffsetX, this.Parent.PointToScreen(this.Location).Y + ToolTipOffsetY);
 				tipWin.SetText(this._valueB.ToString()+this._ttipSufix);
 			}
 		}
@@ -1173,7 +1181,7 @@ namespace GUIControls
 
 			if (TooltipVisible && tipWin != null) 
 			{
-				tipWin.Location = new System.Drawing.Point( System.Windows.Forms.Cursor.Position.X-(ToolTipHeight/2)+ToolTipOffsetX, this.Parent.Location.Y + this.Location.Y + ToolTipOffsetY);
+				tipWin.Location = new System.Drawing.Point( System.Windows.Forms.Cursor.Position.X-(ToolTipHeight/2)+ToolTipOffsetX, this.Parent.PointToScreen(this.Location).Y + ToolTipOffsetY);
 				tipWin.SetText(this._valueC.ToString()+this._ttipSufix);
 			}
 		}

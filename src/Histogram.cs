@@ -54,7 +54,8 @@ namespace GUIControls
         {
             get { return darkPen;}
             set { darkPen = value;
-                // The pen is rebuilt on each set, and the previous Pen is not disposed here.
+                // The pen is rebuilt on each set, and the previous Pen is disposed.
+                linePenDark.Dispose();
                 linePenDark = new Pen(darkPen, 0.5f);
                 Invalidate();
             }
@@ -64,6 +65,7 @@ namespace GUIControls
         {
             get { return lightPen;}
             set { lightPen = value;
+                linePenLight.Dispose();
                 linePenLight = new Pen(lightPen, 0.5f);
                 Invalidate();
             }
@@ -73,6 +75,7 @@ namespace GUIControls
         {
             get { return graphPen;}
             set { graphPen = value;
+                linePenGraph.Dispose();
                 linePenGraph = new Pen(graphPen, 0.5f);
                 Invalidate();
             }
@@ -111,6 +114,9 @@ namespace GUIControls
             {
                 if( components != null )
                     components.Dispose();
+                linePenDark.Dispose();
+                linePenLight.Dispose();
+                linePenGraph.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -158,15 +164,14 @@ namespace GUIControls
             if(HISTOGRAM.redHhistogramValues!=null)
             {
                 // The maximum is a float, so the division below is floating point rather than
-                // integer.
-                float maximumValue=0;
+                // integer. It starts at 1, so a channel with no value above 0 draws no bars.
+                float maximumValue=1;
                 foreach(int item in HISTOGRAM.redHhistogramValues)
                     if(item > maximumValue)
                         maximumValue=item;
 
                         // Scales the tallest bin to exactly pixelHeight. Each channel is
-                        // normalised on its own, so heights cannot be compared across channels. If
-                        // every value is 0, this yields +Infinity.
+                        // normalised on its own, so heights cannot be compared across channels.
                         pixelHeightFactor = pixelHeight / maximumValue;
                         
                 // The x position accumulates in float and is truncated per bin, so rounding error
@@ -188,13 +193,12 @@ namespace GUIControls
             // GREEN
             if(HISTOGRAM.greenHhistogramValues!=null)
             {
-                float maximumValue=0;
+                float maximumValue=1;
                 foreach(int item in HISTOGRAM.greenHhistogramValues)
                     if(item > maximumValue)
                         maximumValue=item;
 
-                        // Same per-channel normalisation as red. An all-zero array gives an
-                        // infinite factor.
+                        // Same per-channel normalisation as red.
                         pixelHeightFactor = pixelHeight / maximumValue;
 
                 float pixelWidthFloat = xOffset;
@@ -212,13 +216,12 @@ namespace GUIControls
             /// BLUE
             if(HISTOGRAM.blueHhistogramValues!=null)
             {
-                float maximumValue=0;
+                float maximumValue=1;
                 foreach(int item in HISTOGRAM.blueHhistogramValues)
                     if(item > maximumValue)
                         maximumValue=item;
 
-                        // Same per-channel normalisation as red. An all-zero array gives an
-                        // infinite factor.
+                        // Same per-channel normalisation as red.
                         pixelHeightFactor = pixelHeight / maximumValue;
                         
                 float pixelWidthFloat = xOffset;
@@ -267,8 +270,8 @@ namespace GUIControls
             TextWriter writer = null;
             try
             {
-                // A fixed absolute path. Each call overwrites the previous file.
-                writer = new StreamWriter("C:\\test.xml");
+                // A fixed file in the user's temp folder. Each call overwrites the previous file.
+                writer = new StreamWriter(Path.Combine(Path.GetTempPath(), "test.xml"));
                 XmlSerializer serializer = new XmlSerializer(typeof(HistValues));
                 StringWriter sw = new StringWriter();
                 // Any exception, including access or serialisation failure, is swallowed, and the
@@ -293,7 +296,7 @@ namespace GUIControls
            TextReader reader = null;
             try
             {
-                reader = new StreamReader("C:\\test.xml");
+                reader = new StreamReader(Path.Combine(Path.GetTempPath(), "test.xml"));
                 XmlSerializer serializer = new XmlSerializer(typeof(HistValues));
                 HistValues  result = (HistValues)serializer.Deserialize(reader);
                 return result;

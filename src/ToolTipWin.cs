@@ -15,10 +15,11 @@ namespace GUIControls
 	public class ToolTipWin : System.Windows.Forms.Form
 	{
 		/// <summary>
-		/// Added to each RGB component to get the lighter end of the gradient. The setters cap it
-		/// so that no component goes past 255.
+		/// Added to each RGB component to get the lighter end of the gradient. The setters cap
+		/// the diff last set (_gradColorDiffSet) so that no component goes past 255.
 		/// </summary>
 		private int		_gradColorDiff	=	32;
+		private int		_gradColorDiffSet	=	32;
 		private int		_angle			=	135;
 		private int		_roundRadius	=	7;
 		private int		_borderWidth	=	1;
@@ -61,8 +62,9 @@ namespace GUIControls
 			set 
 			{
 				_gradientColor = value;
-				// Shrinks the diff to fit the brightest channel. For example, with R at 250 and
-				// diff 32, the diff becomes 5. Color.FromArgb in OnPaint would throw above 255.
+				// Shrinks the diff last set to fit the brightest channel. For example, with R at 250
+				// and diff 32, the diff becomes 5. Color.FromArgb in OnPaint would throw above 255.
+				_gradColorDiff = _gradColorDiffSet;
 				if((_gradientColor.R + _gradColorDiff) > 255 )
 					_gradColorDiff = 255 - _gradientColor.R;
 				if((_gradientColor.G + _gradColorDiff) > 255 )
@@ -75,7 +77,7 @@ namespace GUIControls
 		{
 			set 
 			{
-				_gradColorDiff = value;
+				_gradColorDiff = _gradColorDiffSet = value;
 				// The same clamp as in GradientColor. A negative value is not clamped.
 				if((_gradientColor.R + _gradColorDiff) > 255 )
 					_gradColorDiff = 255 - _gradientColor.R;
@@ -205,6 +207,7 @@ namespace GUIControls
 			ExtendedGraphics g = new ExtendedGraphics(null);
 			GraphicsPath path = g.GetRoundedRect(RECTF,_roundRadius);
 			this.Region		 = new System.Drawing.Region(path);
+			path.Dispose();
 		}
 	}
 }

@@ -333,7 +333,7 @@ namespace GUIControls
             this.Invalidate();
          }
       }
-      [DefaultValue(5)]
+      [DefaultValue(10)]
       [Bindable(true)]
       [Category("Appearance")]
       [Description("The number of positions between tick marks")]
@@ -436,7 +436,7 @@ namespace GUIControls
          }
       }
 
-      [DefaultValue(6)]
+      [DefaultValue(7)]
       [Bindable(true)]
       [Category("ToolTip")]
       [Description("The border's edge rounded radius")]
@@ -514,7 +514,7 @@ namespace GUIControls
          }
       }
 
-      [DefaultValue(30)]
+      [DefaultValue(50)]
       [Bindable(true)]
       [Category("ToolTip")]
       [Description("Tooltip Offset X")]
@@ -616,8 +616,9 @@ namespace GUIControls
          e.Graphics.DrawImage(lineImage.Image, this.Width / 2 - 6, picSlider.Height / 2, 7, this.Height - picSlider.Height);
 
          // Integer division throughout. Example: (224 - 16) / ((100 - 0) / 10) = 208 / 10 = 20
-         // pixels between ticks.
-         int tickGap = (this.Height - picSlider.Height) / ((_maxValue - _minValue) / _tickFrequency);
+         // pixels between ticks. A range narrower than the frequency counts as one step, and the
+         // gap is at least one pixel, so the loops below always end.
+         int tickGap = Math.Max(1, (this.Height - picSlider.Height) / Math.Max(1, (_maxValue - _minValue) / _tickFrequency));
          int top = picSlider.Height / 2;
          int maxBottom = this.Height - top;
 
@@ -681,6 +682,8 @@ namespace GUIControls
          longTickPen.Dispose();
          loweredTick.Dispose();
          loweredLongTick.Dispose();
+         drawBrush.Dispose();
+         lowerBrush.Dispose();
       }
       #endregion
 
@@ -707,9 +710,9 @@ namespace GUIControls
             tipWin.WinOpacity = ToolTipOpacity;
             tipWin.SetText(_value.ToString());
             tipWin.Show();
-            // X is this control's Location added to the parent's Location; Y follows the cursor's
-            // screen position, centred on the tooltip height.
-            tipWin.Location = new Point(Parent.Location.X + Location.X + ToolTipOffsetX, Cursor.Position.Y - ToolTipHeight / 2 + ToolTipOffsetY);
+            // X is this control's Location on the screen; Y follows the cursor's screen position,
+            // centred on the tooltip height.
+            tipWin.Location = new Point(Parent.PointToScreen(Location).X + ToolTipOffsetX, Cursor.Position.Y - ToolTipHeight / 2 + ToolTipOffsetY);
          }
 
          _startDragPoint = new Point(e.X, e.Y);
@@ -728,7 +731,7 @@ namespace GUIControls
 
          if (this.TooltipVisible && tipWin != null)
          {
-            tipWin.Location = new Point(Parent.Location.X + Location.X + ToolTipOffsetX, Cursor.Position.Y - ToolTipHeight / 2 + ToolTipOffsetY);
+            tipWin.Location = new Point(Parent.PointToScreen(Location).X + ToolTipOffsetX, Cursor.Position.Y - ToolTipHeight / 2 + ToolTipOffsetY);
             tipWin.SetText(_value.ToString());
          }
       }

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -40,6 +41,12 @@ namespace GUIControls.Tests
             for (int graph = 0; graph < 3; graph++)
                 for (int part = 0; part < 3; part++)
                     Assert.Equal(part == graph, BarAt(bitmap, high[part][0], high[part][1], rows[graph]));
+
+            values.redHhistogramValues = new int[256];
+            bitmap = new Bitmap(344, 195);
+            histogram.DrawToBitmap(bitmap, new Rectangle(0, 0, 344, 195));
+            Assert.False(BarAt(bitmap, 0, 256, 28));
+            Assert.True(BarAt(bitmap, 96, 160, 91));
         }
 
         [Fact]
@@ -66,18 +73,39 @@ namespace GUIControls.Tests
         }
 
         [Fact]
+        public void VerticalTicksDrawForAWideRangeAndForOneNarrowerThanTheirFrequency()
+        {
+            VerticalSliderCtl slider = new VerticalSliderCtl();
+            slider.Maximum = 1000;
+            slider.TickFrequency = 1;
+            Bitmap bitmap = new Bitmap(40, 224);
+            Assert.True(Task.Run(() => slider.DrawToBitmap(bitmap, new Rectangle(0, 0, 40, 224))).Wait(5000));
+
+            slider.Maximum = 5;
+            slider.TickFrequency = 10;
+            bitmap = new Bitmap(40, 224);
+            slider.DrawToBitmap(bitmap, new Rectangle(0, 0, 40, 224));
+            Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(34, 216).ToArgb());
+        }
+
+        [Fact]
         public void HistValuesWrittenAreReadBackAndAMissingFileReadsAsNull()
         {
-            File.Delete("C:\\test.xml");
+            string file = Path.Combine(Path.GetTempPath(), "test.xml");
+            File.Delete(file);
             Assert.Null(HistValues.Deserialize());
 
             HistValues values = new HistValues();
             values.redHhistogramValues = HighIn(0, 64);
             values.greenHhistogramValues = HighIn(96, 160);
             values.blueHhistogramValues = new int[] { 3, 2, 1 };
+            // Run from a folder that cannot be written.
+            string folder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory("/proc");
             values.WriteIt();
             HistValues back = HistValues.Deserialize();
-            File.Delete("C:\\test.xml");
+            Directory.SetCurrentDirectory(folder);
+            File.Delete(file);
 
             Assert.Equal(values.redHhistogramValues, back.redHhistogramValues);
             Assert.Equal(values.greenHhistogramValues, back.greenHhistogramValues);
@@ -94,6 +122,11 @@ namespace GUIControls.Tests
             Control label = tip.Controls[0];
             Assert.Equal(55, label.Width);
             Assert.Equal("123", label.Text);
+
+            tip.GradientColor = Color.FromArgb(100, 100, 100);
+            Bitmap bitmap = new Bitmap(55, 16);
+            tip.DrawToBitmap(bitmap, new Rectangle(0, 0, 55, 16));
+            Assert.NotEqual(bitmap.GetPixel(10, 8), bitmap.GetPixel(45, 8));
             tip.Close();
         }
 
