@@ -955,7 +955,7 @@ namespace GUIControls
 			base.OnPaint (e);
 			
 			// draw the slider
-			float k = System.Convert.ToSingle(this.ClientRectangle.Width);
+			float width = System.Convert.ToSingle(this.ClientRectangle.Width);
 			// The bar starts half a marker width in and spans Width minus one marker width, so a
 			// marker's centre lines up with the bar's ends. With Width 260 and a 10 px marker, the
 			// bar runs from x = 5 and is 250 px wide.
@@ -971,7 +971,7 @@ namespace GUIControls
 			System.Drawing.Brush linearBrushA = new LinearGradientBrush(rectA, this.gradientColor, this.gradientColorTo, 180f, false);
 
 			gx.FillRoundRectangle(linearBrushA, xStart, yStart, xWidth, yHeight, 0);
-			rectA.Offset(k, 0f);
+			rectA.Offset(width, 0f);
 
 			gx.DrawRoundRectangle(linePenGraph, xStart, yStart, xWidth, yHeight, 0 );
 			linearBrushA.Dispose();
@@ -1042,21 +1042,21 @@ namespace GUIControls
 			// gradWidth. With range 10..110, value 60 and gradWidth 250, that gives 0.5 * 250, so
 			// Left = 125.
 			int dif = this._maxValue-this._minValue;
-			float kf = ((float)(this._value-this._minValue))/((float)(dif));
-			this.picSlider.Left = System.Convert.ToInt32(kf*(this.gradWidth));
+			float ratio = ((float)(this._value-this._minValue))/((float)(dif));
+			this.picSlider.Left = System.Convert.ToInt32(ratio*(this.gradWidth));
 		}
 		private void MoveSliderB() 
 		{
 			int dif = this._maxValue-this._minValue;
-			float kf = ((float)(this._valueB-this._minValue))/((float)(dif));
-			this.picSliderB.Left = System.Convert.ToInt32(kf*(this.gradWidth));
+			float ratio = ((float)(this._valueB-this._minValue))/((float)(dif));
+			this.picSliderB.Left = System.Convert.ToInt32(ratio*(this.gradWidth));
 		}
 
 		private void MoveSliderC() 
 		{
 			int dif = this._maxValue-this._minValue;
-			float kf = ((float)(this._valueC-this._minValue))/((float)(dif));
-			this.picSliderC.Left = System.Convert.ToInt32(kf*(this.gradWidth));
+			float ratio = ((float)(this._valueC-this._minValue))/((float)(dif));
+			this.picSliderC.Left = System.Convert.ToInt32(ratio*(this.gradWidth));
 		}
 
 		private void CalculateSliderValue() 
@@ -1065,8 +1065,8 @@ namespace GUIControls
 			// This is the inverse of MoveSlider: value = Minimum + round(Left / gradWidth *
 			// (Maximum - Minimum)). With Left 125, gradWidth 250 and range 255, that is 0.5 *
 			// 255 = 127.5, and Convert.ToInt32 rounds half to even, giving 128.
-			float fk = ((float)this.picSlider.Left)/((float)maxValue);
-			int val = System.Convert.ToInt32(fk*(_maxValue-_minValue));
+			float ratio = ((float)this.picSlider.Left)/((float)maxValue);
+			int val = System.Convert.ToInt32(ratio*(_maxValue-_minValue));
 			// Writes the field directly rather than going through the Value setter, so dragging
 			// never triggers the bounds check or its message box.
 			_value = _minValue+val;
@@ -1077,8 +1077,8 @@ namespace GUIControls
 		private void CalculateSliderBValue() 
 		{
 			int maxValue = this.gradWidth;
-			float fk = ((float)this.picSliderB.Left)/((float)maxValue);
-			int val = System.Convert.ToInt32(fk*(_maxValue-_minValue));
+			float ratio = ((float)this.picSliderB.Left)/((float)maxValue);
+			int val = System.Convert.ToInt32(ratio*(_maxValue-_minValue));
 			this._valueB = _minValue+val;
 			if (ValueChanging != null) ValueChanging(this, new System.EventArgs());
 		}
@@ -1086,8 +1086,8 @@ namespace GUIControls
 		private void CalculateSliderCValue() 
 		{
 			int maxValue = this.gradWidth;
-			float fk = ((float)this.picSliderC.Left)/((float)maxValue);
-			int val = System.Convert.ToInt32(fk*(_maxValue-_minValue));
+			float ratio = ((float)this.picSliderC.Left)/((float)maxValue);
+			int val = System.Convert.ToInt32(ratio*(_maxValue-_minValue));
 			_valueC = _minValue+val;
 			if (ValueChanging != null) ValueChanging(this, new System.EventArgs());
 		}
@@ -1202,13 +1202,13 @@ namespace GUIControls
 			if (ValueChanged != null) ValueChanged(this, new System.EventArgs()); 
 		}
 
-		private void picSliderB_MouseEnter(object sender, System.EventArgs e)
+		private void picSlider_MouseEnter(object sender, System.EventArgs e)
 		{
-			// These two handlers are wired to all three markers, not just B.
+			// These two handlers are wired to all three markers.
 			this.Cursor = System.Windows.Forms.Cursors.Hand;
 		}
 
-		private void picSliderB_MouseLeave(object sender, System.EventArgs e)
+		private void picSlider_MouseLeave(object sender, System.EventArgs e)
 		{
 			this.Cursor = System.Windows.Forms.Cursors.Default;
 		}
@@ -1237,10 +1237,10 @@ namespace GUIControls
 			this.picSlider.Size = new System.Drawing.Size(10, 16);
 			this.picSlider.TabIndex = 1;
 			this.picSlider.TabStop = false;
-			this.picSlider.MouseEnter += new System.EventHandler(this.picSliderB_MouseEnter);
+			this.picSlider.MouseEnter += new System.EventHandler(this.picSlider_MouseEnter);
 			this.picSlider.MouseUp += new System.Windows.Forms.MouseEventHandler(this.picSlider_MouseUp);
 			this.picSlider.MouseMove += new System.Windows.Forms.MouseEventHandler(this.picSlider_MouseMove);
-			this.picSlider.MouseLeave += new System.EventHandler(this.picSliderB_MouseLeave);
+			this.picSlider.MouseLeave += new System.EventHandler(this.picSlider_MouseLeave);
 			this.picSlider.MouseDown += new System.Windows.Forms.MouseEventHandler(this.picSlider_MouseDown);
 			// 
 			// picSliderB
@@ -1252,10 +1252,10 @@ namespace GUIControls
 			this.picSliderB.Size = new System.Drawing.Size(10, 16);
 			this.picSliderB.TabIndex = 2;
 			this.picSliderB.TabStop = false;
-			this.picSliderB.MouseEnter += new System.EventHandler(this.picSliderB_MouseEnter);
+			this.picSliderB.MouseEnter += new System.EventHandler(this.picSlider_MouseEnter);
 			this.picSliderB.MouseUp += new System.Windows.Forms.MouseEventHandler(this.picSlider_MouseUp);
 			this.picSliderB.MouseMove += new System.Windows.Forms.MouseEventHandler(this.picSliderB_MouseMove);
-			this.picSliderB.MouseLeave += new System.EventHandler(this.picSliderB_MouseLeave);
+			this.picSliderB.MouseLeave += new System.EventHandler(this.picSlider_MouseLeave);
 			this.picSliderB.MouseDown += new System.Windows.Forms.MouseEventHandler(this.picSlider_MouseDown);
 			// 
 			// picSliderC
@@ -1267,10 +1267,10 @@ namespace GUIControls
 			this.picSliderC.Size = new System.Drawing.Size(10, 16);
 			this.picSliderC.TabIndex = 3;
 			this.picSliderC.TabStop = false;
-			this.picSliderC.MouseEnter += new System.EventHandler(this.picSliderB_MouseEnter);
+			this.picSliderC.MouseEnter += new System.EventHandler(this.picSlider_MouseEnter);
 			this.picSliderC.MouseUp += new System.Windows.Forms.MouseEventHandler(this.picSlider_MouseUp);
 			this.picSliderC.MouseMove += new System.Windows.Forms.MouseEventHandler(this.picSliderC_MouseMove);
-			this.picSliderC.MouseLeave += new System.EventHandler(this.picSliderB_MouseLeave);
+			this.picSliderC.MouseLeave += new System.EventHandler(this.picSlider_MouseLeave);
 			this.picSliderC.MouseDown += new System.Windows.Forms.MouseEventHandler(this.picSlider_MouseDown);
 			// 
 			// ColorSliderCtl

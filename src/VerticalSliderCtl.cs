@@ -15,7 +15,7 @@ namespace GUIControls
       private bool isDragModeEnabled = false;   
 
       private int _minValue = 0;
-      private int _valueDiff = 64;
+      private int _gradColorDiff = 64;
       private int _maxValue = 100;
       private int _angle = 135;
       private int _borderWidth = 1;
@@ -45,7 +45,7 @@ namespace GUIControls
       // Slider Colors
       private Color _ColorBorder = Color.DarkGray;
       private Color _ColorGradient = Color.DarkGray;
-      private Color _ColorphotoTransparent = Color.White;
+      private Color _ColorSliderTransparent = Color.White;
       private Color _ColorTick = Color.Black;
 
       private EventHandler ChangingValue;
@@ -87,15 +87,15 @@ namespace GUIControls
          // Centres the handle horizontally. Default sizes: 40 / 2 - 18 / 2 = 11.
          picSlider.Left = (this.Width / 2) - (picSlider.Width / 2);
 
-         Bitmap Slider1 = (Bitmap)picSlider.Image;
+         Bitmap sliderBitmap = (Bitmap)picSlider.Image;
          // Pure white in both bitmaps becomes transparent so only the shapes show over the
          // background.
-         Slider1.MakeTransparent(Color.FromArgb(255, 255, 255));
-         picSlider.Image = Slider1;
+         sliderBitmap.MakeTransparent(Color.FromArgb(255, 255, 255));
+         picSlider.Image = sliderBitmap;
 
-         Bitmap Line1 = (Bitmap)lineImage.Image;
-         Line1.MakeTransparent(Color.FromArgb(255, 255, 255));
-         lineImage.Image = Line1;
+         Bitmap lineBitmap = (Bitmap)lineImage.Image;
+         lineBitmap.MakeTransparent(Color.FromArgb(255, 255, 255));
+         lineImage.Image = lineBitmap;
          MoveSlider();                                          
       }
 
@@ -188,12 +188,12 @@ namespace GUIControls
          set
          {
             _ColorGradient = value;
-            // Lowers _valueDiff so that base color plus difference never passes 255, which
+            // Lowers _gradColorDiff so that base color plus difference never passes 255, which
             // Color.FromArgb in OnPaint would reject. Example: R = 220 clamps 64 down to 35. The
             // clamp only ever lowers the difference; a darker color later does not raise it back.
-            if (_ColorGradient.R + _valueDiff > 255) _valueDiff = 255 - _ColorGradient.R;
-            if (_ColorGradient.G + _valueDiff > 255) _valueDiff = 255 - _ColorGradient.G;
-            if (_ColorGradient.B + _valueDiff > 255) _valueDiff = 255 - _ColorGradient.B;
+            if (_ColorGradient.R + _gradColorDiff > 255) _gradColorDiff = 255 - _ColorGradient.R;
+            if (_ColorGradient.G + _gradColorDiff > 255) _gradColorDiff = 255 - _ColorGradient.G;
+            if (_ColorGradient.B + _gradColorDiff > 255) _gradColorDiff = 255 - _ColorGradient.B;
             this.Invalidate();
          }
       }
@@ -203,15 +203,15 @@ namespace GUIControls
       [Description("The background gradient color difference")]
       public int GradColorDiff
       {
-         get { return _valueDiff; }
+         get { return _gradColorDiff; }
          set
          {
-            _valueDiff = value;
+            _gradColorDiff = value;
             // Same clamp as in GradientColor, applied to the new difference against the current
             // color.
-            if (this.GradientColor.R + _valueDiff > 255) _valueDiff = 255 - this.GradientColor.R;
-            if (this.GradientColor.G + _valueDiff > 255) _valueDiff = 255 - this.GradientColor.G;
-            if (this.GradientColor.B + _valueDiff > 255) _valueDiff = 255 - this.GradientColor.B;
+            if (this.GradientColor.R + _gradColorDiff > 255) _gradColorDiff = 255 - this.GradientColor.R;
+            if (this.GradientColor.G + _gradColorDiff > 255) _gradColorDiff = 255 - this.GradientColor.G;
+            if (this.GradientColor.B + _gradColorDiff > 255) _gradColorDiff = 255 - this.GradientColor.B;
             this.Invalidate();
          }
       }
@@ -244,14 +244,14 @@ namespace GUIControls
                _sliderImage = picSlider.Image as Bitmap;
                if (_sliderImage != null)
                {
-                  _sliderImage.MakeTransparent(_ColorphotoTransparent);
+                  _sliderImage.MakeTransparent(_ColorSliderTransparent);
                   picSlider.Image = _sliderImage;
                   this.Invalidate();
                }
             }
             else
             {
-               _sliderImage.MakeTransparent(_ColorphotoTransparent);
+               _sliderImage.MakeTransparent(_ColorSliderTransparent);
                picSlider.Image = _sliderImage;
             }
             this.Invalidate();
@@ -263,18 +263,18 @@ namespace GUIControls
       [Description("The slider image's transparent color")]
       public Color SliderImageTransparentColor
       {
-         get { return _ColorphotoTransparent ; }
+         get { return _ColorSliderTransparent ; }
          set
          {
-            _ColorphotoTransparent = value;
+            _ColorSliderTransparent = value;
             
-            Bitmap thispicslider = picSlider.Image as Bitmap;
-            if (thispicslider != null)
+            Bitmap bmp = picSlider.Image as Bitmap;
+            if (bmp != null)
             {
                // MakeTransparent changes the bitmap in place; pixels made transparent by an
                // earlier color stay transparent.
-               thispicslider.MakeTransparent(this._ColorphotoTransparent);
-               _sliderImage = thispicslider;
+               bmp.MakeTransparent(this._ColorSliderTransparent);
+               _sliderImage = bmp;
                picSlider.Image = _sliderImage;
                this.Invalidate();
             }
@@ -786,8 +786,8 @@ namespace GUIControls
       /// </summary>
       private void MoveSlider()
       {
-         int widthofvalids = _maxValue - _minValue;
-         float ratio = (float)(_value - _minValue) / (float)(widthofvalids);
+         int span = _maxValue - _minValue;
+         float ratio = (float)(_value - _minValue) / (float)(span);
          picSlider.Top = this.Height - picSlider.Height - Convert.ToInt32(ratio * (this.Height - picSlider.Height));
       }
 
@@ -800,9 +800,9 @@ namespace GUIControls
          // ratio 0.5, which with range 0..100 is 50 steps, so _value = 100 - 50 = 50. Top 0 gives
          // Maximum. Convert.ToInt32 rounds halves to even.
          float ratio = (float)(picSlider.Top) / (float)tmpMaxHeight;
-         int iTmpMove = Convert.ToInt32(ratio * (_maxValue - _minValue));
+         int steps = Convert.ToInt32(ratio * (_maxValue - _minValue));
 
-         _value = _maxValue - iTmpMove;
+         _value = _maxValue - steps;
 
          if (ChangingValue != null) this.ChangingValue(this, new EventArgs());
       }        
