@@ -1042,30 +1042,29 @@ namespace GUIControls
 			// gradWidth. With range 10..110, value 60 and gradWidth 250, that gives 0.5 * 250, so
 			// Left = 125.
 			int dif = this._maxValue-this._minValue;
-			float ratio = ((float)(this._value-this._minValue))/((float)(dif));
+			float ratio = ((float)(this._value-this._minValue))/dif;
 			this.picSlider.Left = System.Convert.ToInt32(ratio*(this.gradWidth));
 		}
 		private void MoveSliderB() 
 		{
 			int dif = this._maxValue-this._minValue;
-			float ratio = ((float)(this._valueB-this._minValue))/((float)(dif));
+			float ratio = ((float)(this._valueB-this._minValue))/dif;
 			this.picSliderB.Left = System.Convert.ToInt32(ratio*(this.gradWidth));
 		}
 
 		private void MoveSliderC() 
 		{
 			int dif = this._maxValue-this._minValue;
-			float ratio = ((float)(this._valueC-this._minValue))/((float)(dif));
+			float ratio = ((float)(this._valueC-this._minValue))/dif;
 			this.picSliderC.Left = System.Convert.ToInt32(ratio*(this.gradWidth));
 		}
 
 		private void CalculateSliderValue() 
 		{
-			int maxValue = this.gradWidth;
 			// This is the inverse of MoveSlider: value = Minimum + round(Left / gradWidth *
 			// (Maximum - Minimum)). With Left 125, gradWidth 250 and range 255, that is 0.5 *
 			// 255 = 127.5, and Convert.ToInt32 rounds half to even, giving 128.
-			float ratio = ((float)this.picSlider.Left)/((float)maxValue);
+			float ratio = ((float)this.picSlider.Left)/this.gradWidth;
 			int val = System.Convert.ToInt32(ratio*(_maxValue-_minValue));
 			// Writes the field directly rather than going through the Value setter, so dragging
 			// never triggers the bounds check or its message box.
@@ -1076,8 +1075,7 @@ namespace GUIControls
 
 		private void CalculateSliderBValue() 
 		{
-			int maxValue = this.gradWidth;
-			float ratio = ((float)this.picSliderB.Left)/((float)maxValue);
+			float ratio = ((float)this.picSliderB.Left)/this.gradWidth;
 			int val = System.Convert.ToInt32(ratio*(_maxValue-_minValue));
 			this._valueB = _minValue+val;
 			if (ValueChanging != null) ValueChanging(this, new System.EventArgs());
@@ -1085,8 +1083,7 @@ namespace GUIControls
 
 		private void CalculateSliderCValue() 
 		{
-			int maxValue = this.gradWidth;
-			float ratio = ((float)this.picSliderC.Left)/((float)maxValue);
+			float ratio = ((float)this.picSliderC.Left)/this.gradWidth;
 			int val = System.Convert.ToInt32(ratio*(_maxValue-_minValue));
 			_valueC = _minValue+val;
 			if (ValueChanging != null) ValueChanging(this, new System.EventArgs());
@@ -1148,8 +1145,7 @@ namespace GUIControls
 			MoveSlider(deltaX);
 			if (TooltipVisible && tipWin != null) 
 			{
-				int ys = touchDownYPosition;
-				tipWin.Location = new System.Drawing.Point( System.Windows.Forms.Cursor.Position.X-(ToolTipHeight/2)+ToolTipOffsetX, ys+ToolTipOffsetY);
+				tipWin.Location = new System.Drawing.Point( System.Windows.Forms.Cursor.Position.X-(ToolTipHeight/2)+ToolTipOffsetX, touchDownYPosition+ToolTipOffsetY);
 				tipWin.SetText(this._value.ToString()+this._ttipSufix);
 			}
 		}

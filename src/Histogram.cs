@@ -130,12 +130,10 @@ namespace GUIControls
             base.OnPaint(e);
             int width = this.ClientRectangle.Width;
             int height = this.ClientRectangle.Height;
-            // actualHeight is computed but never used in the drawing below.
-            int actualHeight = height - 2 * yOffset;
             int actualWidth = width - 2 * xOffset;
             // Spreads 256 bins across the inner width. For example, width 344 with xOffset 5 gives
             // 334 / 256 ≈ 1.30 px per bin.
-            float pixelWidthFactor = (float)(actualWidth / 256.0f);
+            float pixelWidthFactor = actualWidth / 256.0f;
             // Uses three equal graph heights after removing the top offset and three bar gaps. For
             // example, (195 - 5 - 54) / 3 = 45 px with the default size.
             int pixelHeight = (height - yOffset - 3*yGradBarHeight)/3;
@@ -213,7 +211,7 @@ namespace GUIControls
             }
             starty += pixelHeight + yGradBarHeight;
 
-            /// BLUE
+            // BLUE
             if(HISTOGRAM.blueHhistogramValues!=null)
             {
                 float maximumValue=1;
@@ -273,7 +271,6 @@ namespace GUIControls
                 // A fixed file in the user's temp folder. Each call overwrites the previous file.
                 writer = new StreamWriter(Path.Combine(Path.GetTempPath(), "test.xml"));
                 XmlSerializer serializer = new XmlSerializer(typeof(HistValues));
-                StringWriter sw = new StringWriter();
                 // Any exception, including access or serialisation failure, is swallowed, and the
                 // caller is not told whether the write succeeded.
                 serializer.Serialize(writer, this);
@@ -298,8 +295,7 @@ namespace GUIControls
             {
                 reader = new StreamReader(Path.Combine(Path.GetTempPath(), "test.xml"));
                 XmlSerializer serializer = new XmlSerializer(typeof(HistValues));
-                HistValues  result = (HistValues)serializer.Deserialize(reader);
-                return result;
+                return (HistValues)serializer.Deserialize(reader);
                 
             }
             catch

@@ -148,7 +148,7 @@ namespace GUIControls
 
             RectangleF rect = new RectangleF(new PointF(0, 0), new SizeF(W, H));
 
-            backgroundBrush = new LinearGradientBrush(rect, Color.FromArgb( (int)_gradientColor.R + _gradColorDiff , (int) _gradientColor.G + _gradColorDiff, (int) _gradientColor.B + _gradColorDiff),_gradientColor,_angle,false);
+            backgroundBrush = new LinearGradientBrush(rect, Color.FromArgb( _gradientColor.R + _gradColorDiff , _gradientColor.G + _gradColorDiff, _gradientColor.B + _gradColorDiff),_gradientColor,_angle,false);
             graph.FillRoundRectangle(backgroundBrush, 0, 0, W, H, _roundRadius);
             // Moving rect has no effect after the brush has been created.
             rect.Offset(width, 0);
@@ -202,7 +202,7 @@ namespace GUIControls
 			// The Region is built from the same W, H and radius that OnPaint fills, so the corners
 			// outside the rounded shape are not shown.
 			this.Size		 =	new Size(W,H);
-			this.Opacity	 =	(double)_opacity;
+			this.Opacity	 =	_opacity;
 			RectangleF RECTF = new RectangleF(0,0,W,H);
 			ExtendedGraphics g = new ExtendedGraphics(null);
 			GraphicsPath path = g.GetRoundedRect(RECTF,_roundRadius);

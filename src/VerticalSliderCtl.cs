@@ -787,7 +787,7 @@ namespace GUIControls
       private void MoveSlider()
       {
          int span = _maxValue - _minValue;
-         float ratio = (float)(_value - _minValue) / (float)(span);
+         float ratio = (float)(_value - _minValue) / span;
          picSlider.Top = this.Height - picSlider.Height - Convert.ToInt32(ratio * (this.Height - picSlider.Height));
       }
 
@@ -799,7 +799,7 @@ namespace GUIControls
          // Worked example: Height 224 and handle height 16 give tmpMaxHeight 208; Top 104 gives
          // ratio 0.5, which with range 0..100 is 50 steps, so _value = 100 - 50 = 50. Top 0 gives
          // Maximum. Convert.ToInt32 rounds halves to even.
-         float ratio = (float)(picSlider.Top) / (float)tmpMaxHeight;
+         float ratio = (float)(picSlider.Top) / tmpMaxHeight;
          int steps = Convert.ToInt32(ratio * (_maxValue - _minValue));
 
          _value = _maxValue - steps;
